@@ -66,8 +66,7 @@ namespace GPSLib
         }
         protected void BlockingReadLine()
         {
-            // The source must already be open, otherwise the loop exits at once. Observers'
-            // GPSSourceClosed is not called when it ends.
+            // The source must already be open, otherwise the loop exits at once.
             while (!quitting && this.source.isOpen())
             {
                 NMEAData[] data = this.source.getNMEAData();
@@ -76,6 +75,7 @@ namespace GPSLib
                     dataRecieved(nd);
                 }
             }
+            dataClosed();
         }
 
         private static void startProcessing(Object data)

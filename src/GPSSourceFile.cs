@@ -8,7 +8,7 @@ namespace GPSLib
     /// Replays a recorded log file one line per call, optionally pausing between lines to imitate a
     /// live receiver.
     /// </summary>
-    class GPSSourceFile : GPSSource
+    public class GPSSourceFile : GPSSource
     {
         private string fileName;
         private StreamReader sr;

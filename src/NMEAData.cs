@@ -43,9 +43,7 @@ namespace GPSLib
         {
             this.type = NMEAData.types.NONE;
 
-            // The result is discarded, so line is not trimmed here; callers must pass trimmed
-            // input or the $ and end anchors fail.
-            line.Trim();
+            line = line.Trim();
 
             // Only uppercase hex is accepted, so a checksum like "*7b" is rejected.
             string regExPattern = @"^\$(.*)\*([0-9A-F]{2})$";
